@@ -125,6 +125,7 @@ namespace BubbetsScingo.Tests
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
+        [InlineData(2)]
         public void MinMaxedIsNotGrantedOnceABarrierItemWasHeld(int barrierItem)
         {
             BingoChallengeTrackerServer tracker = Install("MinMaxed");

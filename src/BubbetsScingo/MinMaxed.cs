@@ -78,7 +78,7 @@ namespace BubbetsScingo
                 {
 
                     var Inv = Human.master?.inventory;
-                    List<ItemDef> Barrier_reqs = new List<ItemDef>(barrier);
+                    List<ItemDef> Barrier_reqs = barrier;
                     if ((bool)Human.body)
                     {
                         if (Human.body.bodyIndex == lodrbody)
@@ -95,7 +95,7 @@ namespace BubbetsScingo
                                     Barrier_reqs.RemoveAt(i);
                                 }
 
-                                if (Inv.GetItemCount(barrier[i]) == 0)
+                                else if (Inv.GetItemCount(barrier[i]) == 0)
                                 {
                                     Barrier_reqs = barrier;
                                 }
