@@ -76,7 +76,7 @@ namespace BubbetsScingo.Tests
         [Fact]
         public void InitReportsAMissingIconAndASecondInstance()
         {
-            AssetBundle bundle = BubbetScingoMain.Noopbundle;
+            AssetBundle bundle = BubbetScingoMain.Bundle;
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
             string empty = Path.GetTempFileName();
@@ -85,7 +85,7 @@ namespace BubbetsScingo.Tests
             try
             {
                 Console.SetOut(log);
-                BubbetScingoMain.Noopbundle = AssetBundle.LoadFromFile(empty);
+                BubbetScingoMain.Bundle = AssetBundle.LoadFromFile(empty);
                 BingoChallengeBase challenge = (BingoChallengeBase)Activator.CreateInstance(typeof(BubbetScingoMain).Assembly.GetType("BubbetsScingo.Pointless"));
                 challenge.Init();
                 Assert.Contains("[Error  :Thismodsucks] Singleton class \"Pointless\" was instantiated twice", log.ToString());
@@ -95,7 +95,7 @@ namespace BubbetsScingo.Tests
             finally
             {
                 Console.SetOut(console);
-                BubbetScingoMain.Noopbundle = bundle;
+                BubbetScingoMain.Bundle = bundle;
                 File.Delete(empty);
             }
         }

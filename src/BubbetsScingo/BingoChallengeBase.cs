@@ -31,14 +31,14 @@ namespace BubbetsScingo
         public virtual void Init()
         {
             Log("Initializing Challenge: " + this.Name);
-            string Namefornameof = (string)("Bingo" + this.Name.Replace(" ", ""));
-            string Token_Name = (string)("BINGOCHALLENGE_" + Namefornameof.ToUpper() + "_NAME");
-            string Token_Description = (string)("BINGOCHALLENGE_" + Namefornameof.ToUpper() + "_DESCRIPTION");
+            string Internal_Name = "Bingo" + this.Name.Replace(" ", "");
+            string Token_Name = "BINGOCHALLENGE_" + Internal_Name.ToUpper() + "_NAME";
+            string Token_Description = "BINGOCHALLENGE_" + Internal_Name.ToUpper() + "_DESCRIPTION";
                     
-            Sprite Thumbnail = BubbetScingoMain.Noopbundle.LoadAsset<UnityEngine.Sprite>((this.Name.Replace(" ", "")).Replace("?", "").ToLower());
+            Sprite Thumbnail = BubbetScingoMain.Bundle.LoadAsset<UnityEngine.Sprite>((this.Name.Replace(" ", "")).Replace("?", "").ToLower());
             if (!Thumbnail)
                 {
-                BubbetScingoMain.Nooplog.LogError("No suitable icon found!");
+                BubbetScingoMain.LogSource.LogError("No suitable icon found!");
                 }
             LanguageAPI.Add(Token_Name, this.Name);
             LanguageAPI.Add(Token_Description, this.Description);
@@ -55,7 +55,7 @@ namespace BubbetsScingo
         }
         public static void Log(object info)
         {
-            BubbetScingoMain.Nooplog.LogInfo((object)info);
+            BubbetScingoMain.LogSource.LogInfo(info);
         }
 
         public static bool IsPlayer(CharacterBody characterBody)
@@ -80,7 +80,7 @@ namespace BubbetsScingo
         {
             if (Instance != null)
             {
-                BubbetScingoMain.Nooplog.LogError($"Singleton class \"{typeof(T).Name}\" was instantiated twice");
+                BubbetScingoMain.LogSource.LogError($"Singleton class \"{typeof(T).Name}\" was instantiated twice");
             }
             else
             {

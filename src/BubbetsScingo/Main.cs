@@ -16,18 +16,18 @@ namespace BubbetsScingo
     [BepInPlugin("com.Lannoria.Thismodsucks", "Thismodsucks", "1.0.0")]
     public class BubbetScingoMain : BaseUnityPlugin
     {
-        public static ManualLogSource Nooplog;
-        public static AssetBundle Noopbundle;
+        public static ManualLogSource LogSource;
+        public static AssetBundle Bundle;
         public void Awake()
         {
-            Nooplog = Logger;
-            Noopbundle = AssetBundle.LoadFromFile(Assembly.GetExecutingAssembly().Location.Replace("BubbetsScingo.dll", "bubbetscingo.bundle"));
+            LogSource = Logger;
+            Bundle = AssetBundle.LoadFromFile(Assembly.GetExecutingAssembly().Location.Replace("BubbetsScingo.dll", "bubbetscingo.bundle"));
 
 
-            var ChallengeChallengeChallenge = Assembly.GetExecutingAssembly().GetTypes().Where(type => !type.IsAbstract && type.IsSubclassOf(typeof(BingoChallengeBase)));
-            foreach(var Thebirdisthewhordandtheworddidbecometheyouknowtherestbutfortreecomputers in ChallengeChallengeChallenge)
+            var ChallengeTypes = Assembly.GetExecutingAssembly().GetTypes().Where(type => !type.IsAbstract && type.IsSubclassOf(typeof(BingoChallengeBase)));
+            foreach(var ChallengeType in ChallengeTypes)
             {
-                BingoChallengeBase ChallengeInstance = (BingoChallengeBase)Activator.CreateInstance(Thebirdisthewhordandtheworddidbecometheyouknowtherestbutfortreecomputers);
+                BingoChallengeBase ChallengeInstance = (BingoChallengeBase)Activator.CreateInstance(ChallengeType);
                 if(ChallengeInstance.IsEnabled)
                 {
                     ChallengeInstance.Init();
