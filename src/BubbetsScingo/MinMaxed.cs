@@ -28,36 +28,34 @@ namespace BubbetsScingo
 
         public class MinMaxedServerBehavior : BingoChallengeTrackerServer
         {
-            public BodyIndex lodrbody;
+            public BodyIndex loaderBody;
             public List<ItemDef> barrier = new List<ItemDef>();
             public List<ItemDef> decay = new List<ItemDef>();
 
-            public static ItemDef Check1;
-            public static ItemDef Check2;
-            public static ItemDef Check3;
-            public static ItemDef Check4;
-            public static ItemDef Check5;
-            public static ItemDef Check6;
+            public static ItemDef GemCarapaceDef;
+            public static ItemDef BoneVisorDef;
+            public static ItemDef CeremonialProbeDef;
+            public static ItemDef ClayCatalystDef;
+            public static ItemDef EternalSlugDef;
+            public static ItemDef DecreaseBarrierDecayDef;
             public override void OnInstall()
             {
                 base.OnInstall();
-                Check1 = SharedBase.GetInstance<GemCarapace>().ItemDef;
-                Check2 = SharedBase.GetInstance<BoneVisor>().ItemDef;
-                Check3 = SharedBase.GetInstance<CeremonialProbe>().ItemDef;
-                Check4 = SharedBase.GetInstance<ClayCatalyst>().ItemDef;
-                Check5 = SharedBase.GetInstance<EternalSlug>().ItemDef;
-                Check6 = SharedBase.GetInstance<DecreaseBarrierDecay>().ItemDef;
-                ItemDef Init = RoR2Content.Items.BarrierOnKill;
-                ItemDef Init2 = RoR2Content.Items.BarrierOnOverHeal;
-                lodrbody = BodyCatalog.FindBodyIndex("LoaderBody");
-                barrier.Add(Init2);
-                barrier.Add(Init);
-                barrier.Add(Check1);
-                decay.Add(Check2);
-                decay.Add(Check3);
-                decay.Add(Check4);
-                decay.Add(Check5);
-                decay.Add(Check6);
+                GemCarapaceDef = SharedBase.GetInstance<GemCarapace>().ItemDef;
+                BoneVisorDef = SharedBase.GetInstance<BoneVisor>().ItemDef;
+                CeremonialProbeDef = SharedBase.GetInstance<CeremonialProbe>().ItemDef;
+                ClayCatalystDef = SharedBase.GetInstance<ClayCatalyst>().ItemDef;
+                EternalSlugDef = SharedBase.GetInstance<EternalSlug>().ItemDef;
+                DecreaseBarrierDecayDef = SharedBase.GetInstance<DecreaseBarrierDecay>().ItemDef;
+                loaderBody = BodyCatalog.FindBodyIndex("LoaderBody");
+                barrier.Add(RoR2Content.Items.BarrierOnOverHeal);
+                barrier.Add(RoR2Content.Items.BarrierOnKill);
+                barrier.Add(GemCarapaceDef);
+                decay.Add(BoneVisorDef);
+                decay.Add(CeremonialProbeDef);
+                decay.Add(ClayCatalystDef);
+                decay.Add(EternalSlugDef);
+                decay.Add(DecreaseBarrierDecayDef);
 
                 Inventory.onInventoryChangedGlobal += Inventory_onInventoryChangedGlobal;
             }
@@ -72,17 +70,16 @@ namespace BubbetsScingo
 
             {
 
-                ReadOnlyCollection<PlayerCharacterMasterController> instances = PlayerCharacterMasterController.instances;
-                var Barrier = true;
-                foreach (var Human in instances)
+                var NoLoader = true;
+                foreach (var Human in PlayerCharacterMasterController.instances)
                 {
 
                     var Inv = Human.master?.inventory;
                     List<ItemDef> Barrier_reqs = barrier;
-                    if ((bool)Human.body)
+                    if (Human.body)
                     {
-                        if (Human.body.bodyIndex == lodrbody)
-                            Barrier = false;
+                        if (Human.body.bodyIndex == loaderBody)
+                            NoLoader = false;
                     
                     }
                         if (Inv) {
@@ -116,7 +113,7 @@ namespace BubbetsScingo
                             }
                         }
                     }
-                    if (decay.Count == 0 && Barrier_reqs.Count == 3 && Barrier)
+                    if (decay.Count == 0 && Barrier_reqs.Count == 3 && NoLoader)
                             {
                         Grant();
                         break;
