@@ -37,9 +37,8 @@ namespace BubbetsScingo
 
             void Inventory_onInventoryChangedGlobal(Inventory obj)
             {
-                ReadOnlyCollection<PlayerCharacterMasterController> instances = PlayerCharacterMasterController.instances;
-                CharacterMaster component = obj.GetComponent<CharacterMaster>();
-                if (obj.GetItemCount(Sand) > 0 && obj.GetItemCount(RoR2Content.Items.ShieldOnly) > 0 && BingoChallengeBase.IsPlayer(component))
+                CharacterMaster master = obj.GetComponent<CharacterMaster>();
+                if (obj.GetItemCount(Sand) > 0 && obj.GetItemCount(RoR2Content.Items.ShieldOnly) > 0 && BingoChallengeBase.IsPlayer(master))
                 {
                     Grant();
                 }

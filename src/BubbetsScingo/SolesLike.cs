@@ -37,13 +37,12 @@ namespace BubbetsScingo
 
             void Inventory_onInventoryChangedGlobal(Inventory obj)
             {
-                var Human = PlayerCharacterMasterController.instances;
-                foreach (var Human2 in Human)
+                foreach (var Human in PlayerCharacterMasterController.instances)
                 {
-                    var Inventorylmao = Human2.master?.inventory;
-                    if (Inventorylmao)
+                    var Inv = Human.master?.inventory;
+                    if (Inv)
                     {
-                        if (Inventorylmao.GetItemCount(Soles) >= 12)
+                        if (Inv.GetItemCount(Soles) >= 12)
                         {
                             Grant();
                             break;

@@ -32,19 +32,19 @@ namespace BubbetsScingo
 
         public class TarnishedBingoServerBehavior : BingoChallengeTrackerServer
         {
-            public BuffIndex goober;
+            public BuffIndex tarnishedBuff;
             public Run.FixedTimeStamp TimeStamp;
             public override void OnInstall()
             {
                 base.OnInstall();
-                goober = BuffCatalog.FindBuffIndex("BuffDefTarnished");
+                tarnishedBuff = BuffCatalog.FindBuffIndex("BuffDefTarnished");
                 Stage.onServerStageBegin += Stage_onServerStageBegin;
                 On.RoR2.CharacterBody.SetBuffCount += CharacterBody_SetBuffCount;
             }
 
             private void CharacterBody_SetBuffCount(On.RoR2.CharacterBody.orig_SetBuffCount orig, CharacterBody self, BuffIndex buffType, int newCount)
             {
-                if (TimeStamp.timeSince < 30 && buffType == goober)
+                if (TimeStamp.timeSince < 30 && buffType == tarnishedBuff)
                 {
                     if (newCount == 0)
                     {
