@@ -47,9 +47,11 @@ namespace BubbetsScingo
                 ClayCatalystDef = SharedBase.GetInstance<ClayCatalyst>().ItemDef;
                 EternalSlugDef = SharedBase.GetInstance<EternalSlug>().ItemDef;
                 DecreaseBarrierDecayDef = SharedBase.GetInstance<DecreaseBarrierDecay>().ItemDef;
+                ItemDef Init = RoR2Content.Items.BarrierOnKill;
+                ItemDef Init2 = RoR2Content.Items.BarrierOnOverHeal;
                 loaderBody = BodyCatalog.FindBodyIndex("LoaderBody");
-                barrier.Add(RoR2Content.Items.BarrierOnOverHeal);
-                barrier.Add(RoR2Content.Items.BarrierOnKill);
+                barrier.Add(Init2);
+                barrier.Add(Init);
                 barrier.Add(GemCarapaceDef);
                 decay.Add(BoneVisorDef);
                 decay.Add(CeremonialProbeDef);
@@ -70,8 +72,9 @@ namespace BubbetsScingo
 
             {
 
+                ReadOnlyCollection<PlayerCharacterMasterController> instances = PlayerCharacterMasterController.instances;
                 var NoLoader = true;
-                foreach (var Human in PlayerCharacterMasterController.instances)
+                foreach (var Human in instances)
                 {
 
                     var Inv = Human.master?.inventory;

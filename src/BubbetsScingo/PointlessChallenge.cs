@@ -37,8 +37,8 @@ namespace BubbetsScingo
 
             void Inventory_onInventoryChangedGlobal(Inventory obj)
             {
-                CharacterMaster master = obj.GetComponent<CharacterMaster>();
-                if (obj.GetItemCount(Sand) > 0 && obj.GetItemCount(RoR2Content.Items.ShieldOnly) > 0 && BingoChallengeBase.IsPlayer(master))
+                CharacterMaster component = obj.GetComponent<CharacterMaster>();
+                if (obj.GetItemCount(Sand) > 0 && obj.GetItemCount(RoR2Content.Items.ShieldOnly) > 0 && BingoChallengeBase.IsPlayer(component))
                 {
                     Grant();
                 }
